@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace gui_items.View
+{
+    public partial class ButtonStatusView : UserControl
+    {
+        /// <summary>
+        /// InitializeComponent loads the XAML layout; it must run before any named element is used.
+        /// </summary>
+        public ButtonStatusView()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

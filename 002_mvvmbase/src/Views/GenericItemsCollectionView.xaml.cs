@@ -1,0 +1,27 @@
+using mvvm_base.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace mvvm_base.Views {
+    public partial class GenericItemsCollectionView : UserControl {
+        /// <summary>
+        /// Calls the handler once by hand, because a DataContext that is already set does not raise
+        /// DataContextChanged.
+        /// </summary>
+        public GenericItemsCollectionView() {
+            InitializeComponent();
+            this.DataContextChanged += GenericItemsCollectionView_DataContextChanged;
+            GenericItemsCollectionView_DataContextChanged(this, default(DependencyPropertyChangedEventArgs));
+        }
+
+        private void GenericItemsCollectionView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e) {
+            if(this.DataContext != null) {
+                GenericItemsCollectionViewModel castedData = this.DataContext as GenericItemsCollectionViewModel;
+                if(castedData != null) {
+                    // Lets the items collection use this view's dispatcher.
+                    castedData.Items.SetDispatcher(this.Dispatcher);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,191 @@
+using mvvm_base.ViewModels;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+
+namespace mvvm_base.Views
+{
+    /// <summary>
+    /// Interaction logic for GenericUserInputItemsView.xaml
+    /// </summary>
+    public partial class GenericUserInputItemsView : UserControl
+    {
+        /// <summary>
+        /// Delays opening the popup by 200 ms after the pointer enters, so it does not open when
+        /// the pointer only passes over the control.
+        /// </summary>
+        DispatcherTimer timer;
+        /// <summary>
+        /// Delays closing by 500 ms after the pointer leaves, which leaves time to move the pointer
+        /// from the control into the popup.
+        /// </summary>
+        DispatcherTimer timerClose;
+        private volatile object lockObject;
+
+        public GenericUserInputItemsView()
+        {
+            lockObject = new object();
+
+            InitializeComponent();
+
+            // The view model may be assigned after construction, so setup runs again whenever the
+            // data context changes.
+            this.DataContextChanged += (_, __) => SetupPopup();
+            SetupPopup();
+        }
+
+        public void SetupPopup()
+        {
+            var castedDataConext = this.DataContext as GenericUserInputItemsViewModel;
+
+            // Without this view model there is no extra information to show, so no timers or
+            // handlers are set up.
+            if (castedDataConext == null)
+                return;
+
+            timer = new DispatcherTimer();
+            timer.Interval = TimeSpan.FromMilliseconds(200);
+            timer.Tick += (_, __) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        extraInfoPopup.IsOpen = true;
+                        // Stopping inside the tick makes each start of the timer produce a single
+                        // tick.
+                        timer.Stop();
+                    }
+                    catch (Exception ee)
+                    {
+                        // Errors are shown in a message box instead of leaving the event handler.
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+
+            timerClose = new DispatcherTimer();
+            timerClose.Interval = TimeSpan.FromMilliseconds(500);
+            timerClose.Tick += (_, __) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        extraInfoPopup.IsOpen = false;
+                        timerClose.Stop();
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+
+            this.MouseEnter += (sender, e) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        if (castedDataConext.ExtraInformation == null)
+                            return;
+
+                        // Re-entering cancels a pending close, so the popup stays open when the
+                        // pointer comes back within 500 ms.
+                        timerClose.Stop();
+                        if (!extraInfoPopup.IsOpen)
+                            timer.Start();
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+
+            this.PreviewMouseDown += (sender, e) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        // A click over the popup leaves it open. Any other click reaching this
+                        // control closes it at once and cancels a pending open.
+                        if (!extraInfoPopup.IsMouseOver)
+                        {
+                            extraInfoPopup.IsOpen = false;
+                            timer.Stop();
+                        }
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+        
+            this.MouseLeave += (sender, e) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        if (castedDataConext.ExtraInformation == null)
+                            return;
+
+                        // If the popup has not opened yet, leaving only cancels the pending open.
+                        if (!extraInfoPopup.IsOpen)
+                            timer.Stop();
+                        else
+                            timerClose.Start();
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+
+            extraInfoPopup.MouseEnter += (sender, e) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        if (castedDataConext.ExtraInformation == null)
+                            return;
+
+                        // Moving from the control into the popup cancels the close started by the
+                        // control's MouseLeave.
+                        timerClose.Stop();
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+
+            extraInfoPopup.MouseLeave += (sender, e) =>
+            {
+                lock (lockObject)
+                {
+                    try
+                    {
+                        if (castedDataConext.ExtraInformation == null)
+                            return;
+
+                        if (extraInfoPopup.IsOpen)
+                            timerClose.Start();
+                    }
+                    catch (Exception ee)
+                    {
+                        MessageBox.Show(ee.ToString());
+                    }
+                }
+            };
+        }
+    }
+}
