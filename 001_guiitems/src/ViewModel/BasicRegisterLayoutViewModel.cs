@@ -32,7 +32,7 @@ namespace gui_items.ViewModel
             // The callback is empty and the method always returns false, so the result says
             // nothing about whether setup worked.
             _dataService?.GetRegisterCollection(
-                (RegisterCollection item, System.Exception error) =>
+                (Zendeza.Models.RegisterFieldDictionaries.RegisterCollection item, System.Exception error) =>
                 {
                 }
             );
