@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using gui_items.ViewModel;
 
 namespace gui_items.View
 {
@@ -10,6 +11,8 @@ namespace gui_items.View
         public BasicRegisterLayoutView()
         {
             InitializeComponent();
+            // The register list takes its width from this view's.
+            SizeChanged += (sender, e) => (DataContext as BasicRegisterLayoutViewModel)?.RegisterList.SetParentWidth(e.NewSize.Width);
         }
     }
 }

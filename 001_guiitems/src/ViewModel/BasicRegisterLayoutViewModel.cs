@@ -29,11 +29,20 @@ namespace gui_items.ViewModel
         {
             bool setupList = false;
 
-            // The callback is empty and the method always returns false, so the result says
-            // nothing about whether setup worked.
+            // One row per register of the device, with the register's own write and read where it
+            // has them; the result is true once the rows are made.
             _dataService?.GetRegisterCollection(
                 (Zendeza.Models.RegisterFieldDictionaries.RegisterCollection item, System.Exception error) =>
                 {
+                    if (error != null || item == null)
+                        return;
+                    foreach (RegisterBase register in item)
+                    {
+                        RegisterList.Registers.Add(new RegisterItemViewModel(register.Name, register.Address, 0,
+                            register.CanWrite ? register.Write : (WriteRegisterDelegate)null,
+                            register.CanRead ? register.Read : (ReadRegisterDelegate)null));
+                    }
+                    setupList = true;
                 }
             );
             return setupList;

@@ -54,7 +54,7 @@ namespace mvvm_base.Misc {
             if(dispatcher == null || dispatcher.CheckAccess())
                 raise();
             else
-                dispatcher.Invoke(raise);
+                dispatcher.Invoke(DispatcherPriority.Normal, raise);
         }
     }
 }
