@@ -120,9 +120,8 @@ namespace register_access.ViewModels
 
         /// <summary>
         /// Rebuilds every column from Registers in order. Each column starts with Count / columns
-        /// items, and the split point moves so a group is not cut just after its first item.
-        /// Remainder items from the integer division can be left out; e.g. 10 registers in 3
-        /// columns gives 3 per column, and only 9 are placed unless a split shifts the count.
+        /// items, and the split point moves so a group is not cut just after its first item. The
+        /// last column takes what remains, so every register lands in exactly one column.
         /// </summary>
         public void ReAdjustRegisters()
         {
@@ -149,6 +148,9 @@ namespace register_access.ViewModels
                 ((RegisterViewModel)RegistersCollection[i]).Registers.Clear();
                 ((RegisterViewModel)RegistersCollection[i]).Registers.ResumeCollectionChangeNotification();
 
+                // the last column takes the remainder of the division too
+                if (i == numcols - 1)
+                    ni = Registers.Count - n;
                 // fill numregisters into the corresponding row
                 for (k = 0; k < ni; ++k)
                 {
