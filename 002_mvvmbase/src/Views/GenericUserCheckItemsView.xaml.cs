@@ -24,9 +24,9 @@ namespace mvvm_base.Views {
         }
 
         public void SetupPopup() {
-            // The popup is wired only when the DataContext is a GenericUserInputItemsViewModel;
-            // for any other type, including the check item view model, nothing is attached.
-            var castedDataConext = this.DataContext as GenericUserInputItemsViewModel;
+            // The popup is wired only when the DataContext is a GenericUserCheckItemsViewModel;
+            // for any other type nothing is attached.
+            var castedDataConext = this.DataContext as GenericUserCheckItemsViewModel;
             if(castedDataConext == null)
                 return;
            
