@@ -78,6 +78,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ViewModelsStayEmptyWithoutADevice()
+        {
+            // The base data service hands over no proximity block and no register map.
+            var dataService = new DataService();
+
+            Assert.False(new ButtonStatusViewModel(dataService).IsOccurring);
+            new StatusBarViewModel(dataService).CompensationCommand.Execute(null);
+            Assert.Empty(new BasicRegisterLayoutViewModel(dataService).RegisterList.Registers);
+        }
+
+        [Fact]
         public void ParentWidthReachesRegisterWidth()
         {
             var layout = locator.BasicRegisterLayout;
