@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using Microsoft.WindowsAPICodePack.Sensors;
 using Xunit;
 using Zendeza.Models;
 using Zendeza.Models.Connections;
+using Zendeza.Models.RegisterFieldDictionaries;
 using Zendeza.Models.TouchButton_Models;
 
 // The stand-in sensor is one device shared by every test, so they run one at a time.
@@ -41,6 +44,30 @@ namespace Tests
 
             Assert.True(raised);
             Assert.True(proximity.TouchStatus);
+        }
+
+        class FailCounter : TraceListener
+        {
+            public int Failures;
+            public override void Fail(string message, string detailMessage) { Failures++; }
+            public override void Write(string message) { }
+            public override void WriteLine(string message) { }
+        }
+
+        [Fact]
+        public void RegisterMapAndEmptyListSortWithoutFailedAsserts()
+        {
+            var counter = new FailCounter();
+            Trace.Listeners.Add(counter);
+            try
+            {
+                var addresses = Device().RegisterCollection.Select(r => r.Address).ToList();
+                new RegisterRepository().Sort(new List<RegisterBase>());
+
+                Assert.Equal(0, counter.Failures);
+                Assert.Equal(addresses.OrderBy(a => a), addresses);
+            }
+            finally { Trace.Listeners.Remove(counter); }
         }
 
         [Fact]

@@ -237,16 +237,15 @@ namespace Zendeza.Models.RegisterFieldDictionaries
 
         public void Sort(List<RegisterBase> array)
         {
-            // An empty list gives end -1 and beg 0; QuickSort then calls SelectionSort, whose
-            // assert on end fails in debug builds.
+            // An empty list gives end -1 and beg 0, which QuickSort returns on as already sorted.
             QuickSort(0, array.Count - 1, array);
         }
 
         private void QuickSort(int beg, int end, List<RegisterBase> array)
         {
-            // A single element is already sorted. When the pivot lands at a range edge, QuickSort
-            // is called with end one less than beg.
-            if(end == beg)
+            // A single element is already sorted, and so is the empty range that a pivot at a range
+            // edge gives (end one less than beg).
+            if(end <= beg)
                 return;
 
             // Ranges of up to nine elements go to selection sort; larger ones are partitioned.
