@@ -121,7 +121,7 @@ namespace mvvm_base.ViewModels {
 
         /// <summary>
         /// The checked subtraction throws on overflow. With the default codes (0 - 4095) the result
-        /// is negative, so this is false.
+        /// is 4095, so this is true.
         /// </summary>
         public virtual bool HasMultipleData {
             get {
@@ -132,13 +132,13 @@ namespace mvvm_base.ViewModels {
 
         public virtual int MaxCode {
             get {
-                return 0;
+                return 4095;
             }
         }
 
         public virtual int MinCode {
             get {
-                return 4095;
+                return 0;
             }
         }
 
