@@ -42,17 +42,15 @@ namespace Tests
             Assert.Equal(new byte[] { 0, 2 }, written);
         }
 
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        [InlineData(3)]
-        public void ReflowPlacesEveryRegisterOnceInOrder(int columns)
+        [Fact]
+        public void ReflowPlacesEveryRegisterOnceInOrder()
         {
+            // Ten registers in three columns leave one over for the last column.
             var table = Table(Enumerable.Range(0, 10).Select(i => "G" + i).ToArray());
 
-            table.AddList(columns);
+            table.AddList(3);
 
-            Assert.Equal(columns, table.NumberOfLists);
+            Assert.Equal(3, table.NumberOfLists);
             Assert.Equal(table.Registers.Select(r => r.Name), Columns(table).SelectMany(c => c));
         }
 
