@@ -35,14 +35,16 @@ namespace mvvm_base.ViewModels {
                 else
                     return isSelected;
             }
-            // A null value turns on the third state. The device is always updated while the third
-            // state is set, even when the stored bool is unchanged.
+            // A null value turns on the third state and true or false turns it off. The device is
+            // always updated while the third state is set or left, even when the stored bool is
+            // unchanged.
             set {
                 bool nullableToNonNullable = value ?? false;
                 if(value == null) {
                     IsThirdState = true;
                 }
                 if((isSelected != nullableToNonNullable) || IsThirdState) {
+                    IsThirdState = value == null;
                     isSelected = nullableToNonNullable;
                     // True goes to the device as 1 and false as 0.
                     UpdateDevice(isSelected==true?1:0);

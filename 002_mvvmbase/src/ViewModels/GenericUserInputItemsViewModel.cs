@@ -44,11 +44,11 @@ namespace mvvm_base.ViewModels {
         }
         #region Convert to and from
         /// <summary>
-        /// Convert.ToInt16 rounds to the nearest even number at .5 and throws when the value is
-        /// outside the short range.
+        /// Convert.ToInt32 rounds to the nearest even number at .5. Every value within the default
+        /// bounds fits an int, so values beyond the short range give a code too.
         /// </summary>
         public virtual int CalculateCode(double value) {
-            return Convert.ToInt16(value);
+            return Convert.ToInt32(value);
         }
 
         public virtual double AdjustBounds(double original) {
@@ -267,7 +267,7 @@ namespace mvvm_base.ViewModels {
 
         /// <summary>
         /// Clamps the value, turns it into a code, then turns the code back into a value, so the
-        /// shown value is always one the code can represent. For example, with the default ToInt16
+        /// shown value is always one the code can represent. For example, with the default ToInt32
         /// conversion 2.6 becomes code 3 and is shown as 3.
         /// </summary>
         private void UpdateFinalTextValue(double changeTo) {
