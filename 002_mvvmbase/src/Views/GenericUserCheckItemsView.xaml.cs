@@ -14,11 +14,15 @@ namespace mvvm_base.Views {
         private DispatcherTimer timer;
         private DispatcherTimer timerClose;
         private volatile object lockObject;
+        /// <summary>
+        /// The view model that the handlers read; a new data context replaces it.
+        /// </summary>
+        private GenericUserCheckItemsViewModel castedDataConext;
         public GenericUserCheckItemsView() {
             lockObject = new object();
             InitializeComponent();
-            // Every DataContext change calls SetupPopup again, which creates new timers and adds
-            // another set of handlers; the older handlers stay attached.
+            // Every DataContext change calls SetupPopup again, which only replaces the view model
+            // that the timers and handlers read.
             this.DataContextChanged += (param0, param1) => SetupPopup();
             SetupPopup();
         }
@@ -26,8 +30,13 @@ namespace mvvm_base.Views {
         public void SetupPopup() {
             // The popup is wired only when the DataContext is a GenericUserCheckItemsViewModel;
             // for any other type nothing is attached.
-            var castedDataConext = this.DataContext as GenericUserCheckItemsViewModel;
-            if(castedDataConext == null)
+            var newDataConext = this.DataContext as GenericUserCheckItemsViewModel;
+            if(newDataConext == null)
+                return;
+            castedDataConext = newDataConext;
+            // Timers and handlers are set up once, so none pile up and a running timer still
+            // stops itself.
+            if(timer != null)
                 return;
            
             timer = new DispatcherTimer();

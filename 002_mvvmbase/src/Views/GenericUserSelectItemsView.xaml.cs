@@ -22,6 +22,10 @@ namespace mvvm_base.Views
         /// </summary>
         volatile DispatcherTimer timerClose;
         private volatile object lockObject;
+        /// <summary>
+        /// The view model that the handlers read; a new data context replaces it.
+        /// </summary>
+        GenericUserSelectItemsViewModel castedDataConext;
 
         public GenericUserSelectItemsView()
         {
@@ -40,11 +44,16 @@ namespace mvvm_base.Views
 
         public void SetupPopup()
         {
-            var castedDataConext = this.DataContext as GenericUserSelectItemsViewModel;
+            var newDataConext = this.DataContext as GenericUserSelectItemsViewModel;
 
             // Without this view model there is no extra information to show, so no timers or
             // handlers are set up.
-            if (castedDataConext == null)
+            if (newDataConext == null)
+                return;
+            castedDataConext = newDataConext;
+            // Timers and handlers are set up once; a later data context only replaces the view
+            // model they read, so none pile up and a running timer still stops itself.
+            if (timer != null)
                 return;
 
             timer = new DispatcherTimer();
