@@ -35,8 +35,9 @@ namespace Zendeza.Models.Connections
             }
             catch (Exception)
             {
-                // Any failure while enumerating leaves no sensor, so Read and Write return
-                // UNSUCCESSFUL.
+                // Any failure while enumerating unhooks and leaves no sensor, so no event reaches
+                // a missing sensor and Read and Write return UNSUCCESSFUL.
+                Close();
                 mySensor = null;
             }
             // Also reached when no sensor has a matching friendly name.

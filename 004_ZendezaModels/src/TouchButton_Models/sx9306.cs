@@ -45,7 +45,7 @@ namespace Zendeza.Models.TouchButton_Models
 
             // Every register is added with mask 0xFF and the shared byte read and write helpers.
             Repository.AddRegister("RegIrqSrc", 0x00, 0xFF, WriteByteToDevice, ReadByteFromDevice);
-            // ManualCompensation is one bit at mask 0x04 inside RegIrqSrc.
+            // ManualCompensation is one bit (mask 1) starting at bit 4 of RegIrqSrc, so it is 0x10.
             Repository.AddField("ManualCompensation", "RegIrqSrc", 0x04, 1);
 
             // RegStat gets no write delegate, so it can only be read.
@@ -146,7 +146,7 @@ namespace Zendeza.Models.TouchButton_Models
 
             public override bool PerformCompensation()
             {
-                // Writes 0x10 through the register that holds the ManualCompensation field.
+                // Writes the ManualCompensation bit, 0x10, through the register that holds it.
                 return _parent.Repository.FindField("ManualCompensation").InRegister.Write(0x10);
             }
         }
