@@ -55,8 +55,8 @@ namespace register_access.ViewModels
 
         /// <summary>
         /// Returns the first index, scanning from startIndex, whose group name differs from the one
-        /// at startIndex. If none is found it returns the bound the loop stopped at: 0 for PREV
-        /// (index 0 is never tested) and Count for NEXT.
+        /// at startIndex. If none is found it returns the bound the loop stopped at: -1 for PREV
+        /// and Count for NEXT.
         /// </summary>
         private int FindGroupIndex(int startIndex, FIND_GROUP_INDEX_DIRECTION direction)
         {
@@ -65,7 +65,7 @@ namespace register_access.ViewModels
 
             if (direction == FIND_GROUP_INDEX_DIRECTION.PREV)
             {
-                for (--startIndex; startIndex > 0; --startIndex)
+                for (--startIndex; startIndex >= 0; --startIndex)
                 {
                     if (!Registers[startIndex].GroupName.Equals(groupname))
                         return startIndex;
