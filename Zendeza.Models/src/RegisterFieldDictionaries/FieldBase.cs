@@ -18,8 +18,8 @@ namespace Zendeza.Models.RegisterFieldDictionaries
         string _name = default(string);
         public string Name { get { return _name; } internal set { _name = value; } }
 
-        string _registerAddress = default(string);
-        public string RegisterName { get { return _registerAddress; } internal set { _registerAddress = value; } }
+        string _registerName = default(string);
+        public string RegisterName { get { return _registerName; } internal set { _registerName = value; } }
 
         byte _validBit = 0x00;
         /// <summary>

@@ -50,10 +50,10 @@ namespace mvvm_base.ViewModels {
 
         public object view = null;
 
-        private GenericItemsCollectionViewModel extraInfomation;
+        private GenericItemsCollectionViewModel extraInformation;
         public virtual GenericItemsCollectionViewModel ExtraInformation {
-            get { return extraInfomation; }
-            protected set { extraInfomation = value; }
+            get { return extraInformation; }
+            protected set { extraInformation = value; }
         }
         private int borderMargin = 5;
         public virtual int BorderMargin {

@@ -17,23 +17,23 @@ namespace mvvm_base.Views {
         /// <summary>
         /// The view model that the handlers read; a new data context replaces it.
         /// </summary>
-        private GenericUserCheckItemsViewModel castedDataConext;
+        private GenericUserCheckItemsViewModel castedDataContext;
         public GenericUserCheckItemsView() {
             lockObject = new object();
             InitializeComponent();
             // Every DataContext change calls SetupPopup again, which only replaces the view model
             // that the timers and handlers read.
-            this.DataContextChanged += (param0, param1) => SetupPopup();
+            this.DataContextChanged += (sender, e) => SetupPopup();
             SetupPopup();
         }
 
         public void SetupPopup() {
             // The popup is wired only when the DataContext is a GenericUserCheckItemsViewModel;
             // for any other type nothing is attached.
-            var newDataConext = this.DataContext as GenericUserCheckItemsViewModel;
-            if(newDataConext == null)
+            var newDataContext = this.DataContext as GenericUserCheckItemsViewModel;
+            if(newDataContext == null)
                 return;
-            castedDataConext = newDataConext;
+            castedDataContext = newDataContext;
             // Timers and handlers are set up once, so none pile up and a running timer still
             // stops itself.
             if(timer != null)
@@ -41,7 +41,7 @@ namespace mvvm_base.Views {
            
             timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromMilliseconds(200);
-            timer.Tick += (param0, param1) =>
+            timer.Tick += (sender, e) =>
             {
                 lock(lockObject) {
                     try {
@@ -58,7 +58,7 @@ namespace mvvm_base.Views {
 
             timerClose = new DispatcherTimer();
             timerClose.Interval = TimeSpan.FromMilliseconds(500);
-            timerClose.Tick += (param0, param1) =>
+            timerClose.Tick += (sender, e) =>
             {
                 lock(lockObject) {
                     try {
@@ -75,7 +75,7 @@ namespace mvvm_base.Views {
                 lock(lockObject) {
                     try {
                         // Items without ExtraInformation never show the popup.
-                        if(castedDataConext.ExtraInformation == null)
+                        if(castedDataContext.ExtraInformation == null)
                             return;
 
                         timerClose.Stop();
@@ -91,7 +91,7 @@ namespace mvvm_base.Views {
             this.PreviewMouseDown += (sender, e) => {
                 lock(lockObject) {
                     try {
-                        if(castedDataConext.ExtraInformation == null)
+                        if(castedDataContext.ExtraInformation == null)
                             return;
 
                         // A click outside the popup closes it at once and cancels any pending
@@ -110,7 +110,7 @@ namespace mvvm_base.Views {
             this.MouseLeave += (sender, e) => {
                 lock(lockObject) {
                     try {
-                        if(castedDataConext.ExtraInformation == null)
+                        if(castedDataContext.ExtraInformation == null)
                             return;
 
                         // If the popup is not open yet, the pending open is cancelled; if it is
@@ -129,7 +129,7 @@ namespace mvvm_base.Views {
             extraInfoPopup.MouseEnter += (sender, e) => {
                 lock(lockObject) {
                     try {
-                        if(castedDataConext.ExtraInformation == null)
+                        if(castedDataContext.ExtraInformation == null)
                             return;
 
                         timerClose.Stop();
@@ -143,7 +143,7 @@ namespace mvvm_base.Views {
             extraInfoPopup.MouseLeave += (sender, e) => {
                 lock(lockObject) {
                     try {
-                        if(castedDataConext.ExtraInformation == null)
+                        if(castedDataContext.ExtraInformation == null)
                             return;
 
                         if(extraInfoPopup.IsOpen)

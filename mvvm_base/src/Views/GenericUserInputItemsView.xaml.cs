@@ -25,7 +25,7 @@ namespace mvvm_base.Views
         /// <summary>
         /// The view model that the handlers read; a new data context replaces it.
         /// </summary>
-        GenericUserInputItemsViewModel castedDataConext;
+        GenericUserInputItemsViewModel castedDataContext;
 
         public GenericUserInputItemsView()
         {
@@ -41,13 +41,13 @@ namespace mvvm_base.Views
 
         public void SetupPopup()
         {
-            var newDataConext = this.DataContext as GenericUserInputItemsViewModel;
+            var newDataContext = this.DataContext as GenericUserInputItemsViewModel;
 
             // Without this view model there is no extra information to show, so no timers or
             // handlers are set up.
-            if (newDataConext == null)
+            if (newDataContext == null)
                 return;
-            castedDataConext = newDataConext;
+            castedDataContext = newDataContext;
             // Timers and handlers are set up once; a later data context only replaces the view
             // model they read, so none pile up and a running timer still stops itself.
             if (timer != null)
@@ -98,7 +98,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // Re-entering cancels a pending close, so the popup stays open when the
@@ -141,7 +141,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // If the popup has not opened yet, leaving only cancels the pending open.
@@ -163,7 +163,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // Moving from the control into the popup cancels the close started by the
@@ -183,7 +183,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         if (extraInfoPopup.IsOpen)

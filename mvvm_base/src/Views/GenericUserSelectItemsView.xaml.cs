@@ -25,7 +25,7 @@ namespace mvvm_base.Views
         /// <summary>
         /// The view model that the handlers read; a new data context replaces it.
         /// </summary>
-        GenericUserSelectItemsViewModel castedDataConext;
+        GenericUserSelectItemsViewModel castedDataContext;
 
         public GenericUserSelectItemsView()
         {
@@ -44,13 +44,13 @@ namespace mvvm_base.Views
 
         public void SetupPopup()
         {
-            var newDataConext = this.DataContext as GenericUserSelectItemsViewModel;
+            var newDataContext = this.DataContext as GenericUserSelectItemsViewModel;
 
             // Without this view model there is no extra information to show, so no timers or
             // handlers are set up.
-            if (newDataConext == null)
+            if (newDataContext == null)
                 return;
-            castedDataConext = newDataConext;
+            castedDataContext = newDataContext;
             // Timers and handlers are set up once; a later data context only replaces the view
             // model they read, so none pile up and a running timer still stops itself.
             if (timer != null)
@@ -66,7 +66,7 @@ namespace mvvm_base.Views
                     {
                         // The extra information is checked again because it may have become null
                         // during the 200 ms delay.
-                        if (castedDataConext.ExtraInformation != null)
+                        if (castedDataContext.ExtraInformation != null)
                             extraInfoPopup.IsOpen = true;
                         // Stopping inside the tick makes each start of the timer produce a single
                         // tick.
@@ -88,7 +88,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation != null)
+                        if (castedDataContext.ExtraInformation != null)
                             extraInfoPopup.IsOpen = false;
                         timerClose.Stop();
                     }
@@ -105,7 +105,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // Re-entering cancels a pending close, so the popup stays open when the
@@ -129,7 +129,7 @@ namespace mvvm_base.Views
                     {
                         // Unlike the input view, clicks are ignored while there is no extra
                         // information.
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // A click over the popup leaves it open. Any other click reaching this
@@ -153,7 +153,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // If the popup has not opened yet, leaving only cancels the pending open.
@@ -175,7 +175,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         // Moving from the control into the popup cancels the close started by the
@@ -195,7 +195,7 @@ namespace mvvm_base.Views
                 {
                     try
                     {
-                        if (castedDataConext.ExtraInformation == null)
+                        if (castedDataContext.ExtraInformation == null)
                             return;
 
                         if (extraInfoPopup.IsOpen)

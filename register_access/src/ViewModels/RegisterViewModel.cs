@@ -34,17 +34,17 @@ namespace register_access.ViewModels
                 {
                     // Built on first access with a read handler that always returns true, so
                     // reading leaves its value at 0x04.
-                    item = new RegisterItemViewModel("RegCtrl1", 0x00, 0x04,null, test2);
+                    item = new RegisterItemViewModel("RegCtrl1", 0x00, 0x04,null, SampleRead);
                 }
                 return item;
             }
         }
 
-        public Boolean test(Byte address, Byte data)
+        public Boolean SampleWrite(Byte address, Byte data)
         {
             return true;
         }
-        public Boolean test2(Byte address, ref Byte data)
+        public Boolean SampleRead(Byte address, ref Byte data)
         {
             return true;
         }
