@@ -4,16 +4,6 @@ namespace Zendeza.Models.RegisterFieldDictionaries
 {
     public class Register : RegisterBase
     {
-        /// <summary>
-        /// These fields hide the base ones and are never used; Address, Mask and Name read the base
-        /// storage.
-        /// </summary>
-        byte _address = default(byte);
-
-        byte _mask = default(byte);
-
-        string _name = default(string);
-
         System.Collections.Hashtable _fields;
 
         #region accessers
@@ -54,7 +44,7 @@ namespace Zendeza.Models.RegisterFieldDictionaries
         public override bool Read(ref byte data)
         {
             if (pRead != null)
-                return pRead(Address, ref data); ;
+                return pRead(Address, ref data);
             return false;
         }
 
