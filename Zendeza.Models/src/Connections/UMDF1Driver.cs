@@ -124,13 +124,11 @@ namespace Zendeza.Models.Connections
             // Byte 3: Reserved for Future Use (but must be zeros)
 
             // ~ Format to hex in order of Byte 3-0 ~
-            uint output = 0;
             // Shift binds tighter than OR: type goes to bits 24-31, register to 8-15, data to 0-7.
             // Type WRITE_BYTE (0), register 0x10, data 0xAB gives 0x000010AB.
-            output = (uint)((byte)accessType << 3 * 8 |
-                            register << 8 |
-                             data);
-            return output;
+            return (uint)((byte)accessType << 3 * 8 |
+                          register << 8 |
+                           data);
         }
 
         private bool DecodeRegAddress(uint formattedData, ref REGACCESS_TYPES accessType, ref byte register, ref byte data)
@@ -142,12 +140,9 @@ namespace Zendeza.Models.Connections
             // Byte 3: Reserved for Future Use (but must be zeros)
 
             // ~ Format to hex in order of Byte 3-0 ~
-            byte type = (byte)((formattedData >> 24) & 0xFF);
-            byte reg = (byte)((formattedData >> 8) & 0xFF);
-            byte dat = (byte)((formattedData >> 0) & 0xFF);
-            accessType = (REGACCESS_TYPES)type;
-            register = reg;
-            data = dat;
+            accessType = (REGACCESS_TYPES)((formattedData >> 24) & 0xFF);
+            register = (byte)((formattedData >> 8) & 0xFF);
+            data = (byte)((formattedData >> 0) & 0xFF);
 
             return true;
         }

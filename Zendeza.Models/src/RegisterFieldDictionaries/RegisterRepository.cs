@@ -15,8 +15,8 @@ namespace Zendeza.Models.RegisterFieldDictionaries
         /// <summary>
         /// Created on first access; callers never see a null table.
         /// </summary>
-        System.Collections.Hashtable RegisterHashTable { get { if (_registerHashTable == null){_registerHashTable = new System.Collections.Hashtable();};return _registerHashTable; } }
-        System.Collections.Hashtable FieldHashTable { get { if (this._fieldHashTable == null){_fieldHashTable = new System.Collections.Hashtable();};return _fieldHashTable; } }
+        System.Collections.Hashtable RegisterHashTable { get { if (_registerHashTable == null){_registerHashTable = new System.Collections.Hashtable();}return _registerHashTable; } }
+        System.Collections.Hashtable FieldHashTable { get { if (this._fieldHashTable == null){_fieldHashTable = new System.Collections.Hashtable();}return _fieldHashTable; } }
         #endregion
 
         #region Initializer
@@ -52,7 +52,7 @@ namespace Zendeza.Models.RegisterFieldDictionaries
 
         internal void AddField(string fieldType, string register, byte startBit, byte mask, string[] values)
         {
-            AddField(fieldType, (byte)0, register, startBit, mask, values);
+            AddField(fieldType, 0, register, startBit, mask, values);
         }
 
         internal void AddField(string fieldType, string register, byte startBit, byte mask)

@@ -118,13 +118,12 @@ namespace Zendeza.Models.TouchButton_Models
             // connection in place.
             if (newConnection is UMDF1Driver)
             {
-                string name = "Proximity";
                 // The old connection is removed before the swap so only one connection stays
                 // active.
                 if (this.DeviceConnection != null)
                     this.DeviceConnection.Remove();
                 this.DeviceConnection = newConnection;
-                DeviceConnection.Open(name);
+                DeviceConnection.Open("Proximity");
                 // The handler is attached after Open, so changes from the new connection drive
                 // touch status.
                 DeviceConnection.BooleanChanged += new EventHandler(DeviceConnection_BooleanChanged);

@@ -25,8 +25,7 @@ namespace Zendeza.Models.TouchButton_Models
         {
             if (DeviceConnection != null)
             {
-                var ret = DeviceConnection.Write(reg, data);
-                return ret;
+                return DeviceConnection.Write(reg, data);
             }
             return ConnectionBase.DEVICE_RETURNS.UNKNOWN;
         }

@@ -52,8 +52,7 @@ namespace mvvm_base.ViewModels {
         }
 
         public virtual double AdjustBounds(double original) {
-            double retVal = 0;
-            retVal = original;
+            double retVal = original;
             if(retVal > MaxValue)
                 retVal = MaxValue;
             else if(retVal < MinValue)
@@ -66,8 +65,7 @@ namespace mvvm_base.ViewModels {
         /// </summary>
         /// <param name="code">code to convert</param>
         public virtual double CalculateValue(int code) {
-            double retVal = 0;
-            retVal = CalculateValueEx(code);
+            double retVal = CalculateValueEx(code);
 
             if(retVal > MaxValue) {
                 code = MaxCode;
@@ -92,10 +90,8 @@ namespace mvvm_base.ViewModels {
         /// fall back to a plain conversion.
         /// </summary>
         public virtual double CalculateValueEx(int code) {
-            short input = 0;
             try {
-                input = Convert.ToInt16(code);
-                return CalculateValueEx(input);
+                return CalculateValueEx(Convert.ToInt16(code));
             }
             catch(Exception) {
                 return Convert.ToDouble(code);
@@ -158,12 +154,9 @@ namespace mvvm_base.ViewModels {
             }
             set {
                 if(sliderData != value) {
-                    double twoCheck = 0;
-                    int codeInternal = 0;
-
                     // The checked cast throws when the slider value is outside the int range.
-                    twoCheck = CalculateValue(checked((int)value));
-                    codeInternal = CalculateCode(twoCheck);
+                    double twoCheck = CalculateValue(checked((int)value));
+                    int codeInternal = CalculateCode(twoCheck);
 
                     if(codeInternal != value) {
                         value = codeInternal;
@@ -272,12 +265,9 @@ namespace mvvm_base.ViewModels {
         /// </summary>
         private void UpdateFinalTextValue(double changeTo) {
 
-            double twoCheck = 0;
-            int codeInternal = 0;
+            double twoCheck = AdjustBounds(changeTo);
 
-            twoCheck = AdjustBounds(changeTo);
-
-            codeInternal = CalculateCode(twoCheck);
+            int codeInternal = CalculateCode(twoCheck);
             twoCheck = CalculateValue(codeInternal);
 
             this.currentValue = twoCheck;

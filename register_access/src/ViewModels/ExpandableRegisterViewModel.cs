@@ -60,8 +60,7 @@ namespace register_access.ViewModels
         /// </summary>
         private int FindGroupIndex(int startIndex, FIND_GROUP_INDEX_DIRECTION direction)
         {
-            string groupname = "";
-            groupname = Registers[startIndex].GroupName;
+            string groupname = Registers[startIndex].GroupName;
 
             if (direction == FIND_GROUP_INDEX_DIRECTION.PREV)
             {
@@ -135,7 +134,7 @@ namespace register_access.ViewModels
             // determine number of rows, can just do regular int division
             int numrows = totalregisters / numcols;
 
-            List<RegisterItemViewModel> addlist = new List<RegisterItemViewModel>();
+            List<RegisterItemViewModel> addlist;
 
             // n is the next index into Registers, shared across columns, so each register lands in
             // at most one column.
@@ -144,9 +143,9 @@ namespace register_access.ViewModels
             for (i = 0; i < numcols; ++i)
             {
                 addlist = new List<RegisterItemViewModel>();
-                ((RegisterViewModel)RegistersCollection[i]).Registers.SuspendCollectionChangeNotification();
-                ((RegisterViewModel)RegistersCollection[i]).Registers.Clear();
-                ((RegisterViewModel)RegistersCollection[i]).Registers.ResumeCollectionChangeNotification();
+                RegistersCollection[i].Registers.SuspendCollectionChangeNotification();
+                RegistersCollection[i].Registers.Clear();
+                RegistersCollection[i].Registers.ResumeCollectionChangeNotification();
 
                 // the last column takes the remainder of the division too
                 if (i == numcols - 1)
@@ -216,7 +215,7 @@ namespace register_access.ViewModels
                     }
 
                 }
-                ((RegisterViewModel)RegistersCollection[i]).Registers.AddRange(addlist);
+                RegistersCollection[i].Registers.AddRange(addlist);
 
             }
         }
@@ -244,7 +243,7 @@ namespace register_access.ViewModels
             // remove empty rows/lists
             for (int i = 0; i < RegistersCollection.Count; ++i)
             {
-                if (((RegisterViewModel)RegistersCollection[i]).Registers.Count == 0)
+                if (RegistersCollection[i].Registers.Count == 0)
                 {
                     RegistersCollection.RemoveAt(i);
                     i--; // minus one since we are removing from the collection & changing count
